@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Debris piece: can drop its collider after 0.2 s and destroys itself once no camera sees it.
+/// </summary>
+[Serializable]
+public class Trozo : MonoBehaviour
+{
+    private float timeDestroy;
+
+    public bool destroyAfterTime;
+
+    public Trozo()
+    {
+        this.timeDestroy = 0.2f;
+    }
+
+    public virtual void Start()
+    {
+        if (this.destroyAfterTime) ((MonoBehaviour)this).Invoke("DesactivarCollider", this.timeDestroy);
+        ((Renderer)((Component)this).renderer).enabled = true;
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void DesactivarCollider()
+    {
+        if ((bool)((UnityEngine.Object)((Component)((Component)this).transform).collider)) ((Collider)((Component)((Component)this).transform).collider).enabled = false;
+    }
+
+    public virtual void OnBecameInvisible()
+    {
+        // Once the parent has fewer than 5 children it is destroyed too, taking the other pieces
+        // with it; a piece with no parent throws here.
+        if (((Component)this).transform.parent.childCount < 5) UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)((Component)this).transform.parent).gameObject);
+        UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)this).gameObject);
+    }
+}
