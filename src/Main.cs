@@ -1,4 +1,4 @@
-[System.Serializable]public class q : UnityEngine.MonoBehaviour
+[System.Serializable]public class Main : UnityEngine.MonoBehaviour
 {
     [System.NonSerialized]
     public static string GAME_PREFS_SOUND = "Game_NorleTec_BubbleShooter3D_State_Sound";
@@ -162,7 +162,7 @@
         // Shows the points still needed in this level. For example, with 300 accumulated the text
         // reads 700.
         this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
-        ((UnityEngine.Events.UnityEvent) this.button_ok_game_over.onClick).AddListener(new UnityEngine.Events.UnityAction(((q) this).OnClickGameOver));
+        ((UnityEngine.Events.UnityEvent) this.button_ok_game_over.onClick).AddListener(new UnityEngine.Events.UnityAction(((Main) this).OnClickGameOver));
         this.testInEditor = Globals.TestingInEditor();
         this.materialesBolas = new UnityEngine.Material[UnityScript.Lang.Extensions.get_length((System.Array) this.coloresBolas)];
         this.str = (XmlLector) UnityEngine.GameObject.Find("Strings").GetComponent(typeof(XmlLector));
@@ -254,7 +254,7 @@
         if (this.iphone)
         {
             ((UnityEngine.Component) this.back_button).gameObject.SetActive(true);
-            ((UnityEngine.Events.UnityEvent) this.back_button.onClick).AddListener(new UnityEngine.Events.UnityAction(((q) this).OnMenuButton));
+            ((UnityEngine.Events.UnityEvent) this.back_button.onClick).AddListener(new UnityEngine.Events.UnityAction(((Main) this).OnMenuButton));
         }
     }
     
@@ -1476,9 +1476,9 @@
     public virtual void  SaveYouPoints() {
         // Only a higher score overwrites the stored best. Save flushes it at once so it survives
         // the app being killed.
-        if (UnityEngine.PlayerPrefs.GetInt(q.GAME_PREFS_RECORD_YOU_POINTS, 0) < Globals.puntos)
+        if (UnityEngine.PlayerPrefs.GetInt(Main.GAME_PREFS_RECORD_YOU_POINTS, 0) < Globals.puntos)
         {
-            UnityEngine.PlayerPrefs.SetInt(q.GAME_PREFS_RECORD_YOU_POINTS, (int) Globals.puntos);
+            UnityEngine.PlayerPrefs.SetInt(Main.GAME_PREFS_RECORD_YOU_POINTS, (int) Globals.puntos);
             UnityEngine.PlayerPrefs.Save();
         }
     }
@@ -1495,9 +1495,6 @@
     public virtual void  OnApplicationQuit() {
         UnityEngine.Debug.Log("Chao");
         this.SaveYouPoints();
-    }
-    
-    public virtual void  Main() {
     }
     
     //Class ends here
