@@ -30,7 +30,7 @@ public class Dialog : MonoBehaviour {
 		
 		// Without a "Strings" object the missing-translations error is logged every frame.
 		if(go != null)
-			this.str = ((XmlLector)GameObject.Find("Strings").GetComponent("LectorXml"));
+			this.str = ((XmlLector)GameObject.Find("Strings").GetComponent("XmlLector"));
 		else
 			this.error = true;
 	}

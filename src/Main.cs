@@ -451,11 +451,11 @@
     }
     
     public virtual void  CheckGameOver() {
-        // Lost balls are checked every 2 s. Reaching 50 ends the game just like leaving the menu
-        // with a record check.
+        // Lost balls are checked every 2 s. Reaching 50 shows the game-over panel, whose OK button
+        // leaves the run with a record check.
         if (Globals.bolasPerdidas >= this.limiteBolasPerdidas)
         {
-            this.OnMenuDialogTouch(true);
+            this.OnGameOver();
         }
     }
     

@@ -40,9 +40,9 @@ public class Puntos : MonoBehaviour
         {
             if (!(this.textMesh.color.a > 1)) this.FadeOn();
 
-            // Exact float equality: the lerp toward 2 can pass 1 without landing on it, and then
-            // the hold timer never starts.
-            if (this.textMesh.color.a == 1)
+            // The lerp toward 2 passes 1 without landing on it, so the hold starts once alpha has
+            // reached 1.
+            if (this.textMesh.color.a >= 1)
             {
                 this.currentTimePoints = Time.time;
                 this.contar = true;
@@ -51,9 +51,9 @@ public class Puntos : MonoBehaviour
         else if (!(Time.time - this.currentTimePoints <= this.timePoints))
         {
             this.FadeOff();
-            // The alpha fades toward 0 and never exceeds 230, so this destroy never fires from
-            // here; the spawned TextMesh is a separate object that this destroy does not touch.
-            if (!(this.textMesh.color.a <= 230)) UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)this).gameObject);
+            // Destroyed once the fade-out is done; the spawned TextMesh is a separate object that
+            // this destroy does not touch.
+            if (this.textMesh.color.a < 0.1) UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)this).gameObject);
         }
 
         ((Component)this).transform.Translate(Vector3.up * Time.deltaTime * (float)15);
