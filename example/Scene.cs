@@ -130,8 +130,8 @@ public static class Scene
         var game = Prefab("ObjetosJuego");
         foreach (var name in new[] { "BolasPerdidasText", "BolasVisiblesText", "3DScore" }) Label(name, game, "0");
         foreach (var name in new[] { "3DCartelScore", "BolasPerdidasCartelText", "BolasVisiblesCartelText" }) Label(name, game);
-        Make("LuzVerde", game).AddComponent<Light>();
-        Make("LuzRoja", game).AddComponent<Light>();
+        Make("LuzVerde", game).AddComponent<Light>().enabled = false;
+        Make("LuzRoja", game).AddComponent<Light>().enabled = false;
         var alarmLight = Make("Luz alarma", game);
         alarmLight.AddComponent<Light>().enabled = false;
         alarmLight.AddComponent<Rotate>().rotation = new Vector3(0, 8, 0);

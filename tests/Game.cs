@@ -32,6 +32,29 @@ public static class Game
         return (Main)GameObject.Find("Script").GetComponent("Main");
     }
 
+    /// <summary>From the start: waits out the splash, taps Play and runs until play has begun.</summary>
+    public static Main Play(string scoreServer = NoServer, string prefsFile = null)
+    {
+        var main = Start(scoreServer, prefsFile);
+        Host.Run(4);
+        Host.Tap(GameObject.Find("BotonJugar"));
+        Host.Step();
+        RunUntil(() => GameObject.Find("Compuerta(Clone)") == null && !main.OnPause(), 15);
+        return main;
+    }
+
+    /// <summary>Runs frames until the condition holds; fails past the given seconds.</summary>
+    public static void RunUntil(Func<bool> condition, float seconds)
+    {
+        for (int frames = (int)(seconds / Host.FrameLength); !condition(); frames--)
+        {
+            Assert.True(frames > 0, "timed out");
+            Host.Step();
+        }
+    }
+
+    public static Vector3 Position(string name) => GameObject.Find(name).transform.position;
+
     public static string Text(string name)
     {
         var g = GameObject.Find(name);
