@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -22,6 +23,29 @@ public static class Game
         Globals.bolasVisibles = Globals.bolasPerdidas = Globals.acumulate_points = 0;
         Globals.lanzandoBolasEnCubo = Globals.mostre_intersticial = Globals.mostrando_intersticial = false;
         Globals.lapsed_time_intersticial = Globals.interval_intersticial;
+        Floor = null;
+    }
+
+    /// <summary>The bin floor's height, or none (Reset clears it). The stand-in simulates no contacts, so a test plays the
+    /// floor's part: after each frame a ball that sank below it is set back on it, at rest vertically.</summary>
+    public static float? Floor;
+
+    public static void Frame()
+    {
+        Host.Step();
+        if (Floor is float y)
+            foreach (var ball in GameObject.FindGameObjectsWithTag("BolaCristal").Where(b => b.transform.position.y < y))
+            {
+                var p = ball.transform.position;
+                ball.transform.position = new Vector3(p.x, y, p.z);
+                var v = ball.rigidbody.velocity;
+                ball.rigidbody.velocity = new Vector3(v.x, 0, v.z);
+            }
+    }
+
+    public static void Run(float seconds)
+    {
+        for (int i = (int)Math.Round(seconds / Host.FrameLength); i > 0; i--) Frame();
     }
 
     public static Main Start(string scoreServer = NoServer, string prefsFile = null)
@@ -36,9 +60,9 @@ public static class Game
     public static Main Play(string scoreServer = NoServer, string prefsFile = null)
     {
         var main = Start(scoreServer, prefsFile);
-        Host.Run(4);
+        Run(4);
         Host.Tap(GameObject.Find("BotonJugar"));
-        Host.Step();
+        Frame();
         RunUntil(() => GameObject.Find("Compuerta(Clone)") == null && !main.OnPause(), 15);
         return main;
     }
@@ -49,8 +73,26 @@ public static class Game
         for (int frames = (int)(seconds / Host.FrameLength); !condition(); frames--)
         {
             Assert.True(frames > 0, "timed out");
-            Host.Step();
+            Frame();
         }
+    }
+
+    /// <summary>The queued next balls, front first.</summary>
+    public static GameObject[] Queue() =>
+        new[] { "BolaProxima0", "BolaProxima1", "BolaProxima2" }.SelectMany(GameObject.FindGameObjectsWithTag).ToArray();
+
+    /// <summary>The balls dropped into the bin.</summary>
+    public static GameObject[] Drops() =>
+        GameObject.FindGameObjectsWithTag("BolaCristal").Where(b => b.GetComponent<Bola>().instanciadaEnLanzadera).ToArray();
+
+    /// <summary>Taps a screen point once a ball is queued; returns the ball thrown from the camera, if any.</summary>
+    public static GameObject Throw(float x = 640, float y = 360)
+    {
+        RunUntil(() => Queue().Length > 0, 5);
+        var before = GameObject.FindGameObjectsWithTag("BolaCristal");
+        Host.Press(x, y);
+        Frame();
+        return GameObject.FindGameObjectsWithTag("BolaCristal").Except(before).SingleOrDefault(b => b.transform.position.y > 1000);
     }
 
     public static Vector3 Position(string name) => GameObject.Find(name).transform.position;
