@@ -147,7 +147,9 @@ public class ComponentTests
     public void Dialog_buttons_are_pressed_while_held_inside_them()
     {
         var strings = new GameObject("Strings");
-        strings.AddComponent<XmlLector>();
+        strings.SetActive(false);
+        strings.AddComponent<XmlLector>().dictionary = Scene.Strings();
+        strings.SetActive(true);
         var dialog = Make("Dialog").AddComponent<Dialog>();
         dialog.SetMessage("Sure?");
         dialog.SetPositiveButton("OK");
