@@ -47,7 +47,7 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Material(Shader shader) { }
-        public Material(Material source) { colors = new Dictionary<string, Color>(source.colors); mainTexture = source.mainTexture; }
+        internal Material(Material source) { colors = new Dictionary<string, Color>(source.colors); mainTexture = source.mainTexture; }
         public Texture mainTexture { get; set; }
         /// <summary>The "_Color" property, white until set.</summary>
         public Color color { get => colors.TryGetValue("_Color", out var c) ? c : Color.white; set => colors["_Color"] = value; }
@@ -66,11 +66,11 @@ namespace UnityEngine
         public string text { get; }
     }
 
-    public enum LightType { Spot, Directional, Point }
+    public enum LightType { Spot }
 
     public class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
+        public LightType type { get; set; }
         public float intensity { get; set; } = 1;
         public float spotAngle { get; set; } = 30;
         public float range { get; set; } = 10;
