@@ -45,7 +45,7 @@ public static class Scene
 
     static GameObject Body(string name, GameObject parent = null, string tag = null)
     {
-        var g = parent == null ? Prefab(name) : Make(name, parent, tag);
+        var g = parent == null ? Prefab(name) : Make(name, parent);
         if (tag != null) g.tag = tag;
         g.AddComponent<Renderer>();
         g.AddComponent<Rigidbody>();
