@@ -37,17 +37,17 @@ public static class Program
                     break;
                 case "tap" when words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x):
                     Host.Press(x, float.Parse(words[2], CultureInfo.InvariantCulture));
-                    Host.Step();
+                    Host.Run(0.1f);
                     break;
                 case "tap":
                     var target = GameObject.Find(rest);
                     if (target == null) { Console.Error.WriteLine("no object named " + rest); continue; }
                     Host.Tap(target);
-                    Host.Step();
+                    Host.Run(0.1f);
                     break;
                 case "key":
                     Host.Key(Enum.Parse<KeyCode>(rest));
-                    Host.Step();
+                    Host.Run(0.1f);
                     break;
                 case "type":
                     var inputField = GameObject.Find(words[1])?.GetComponent<InputField>();

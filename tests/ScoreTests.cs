@@ -45,7 +45,7 @@ public sealed class ScoreTests : System.IDisposable
     public void Menu_title_lists_the_table_fetched_at_start()
     {
         var prefs = Path.GetTempFileName();
-        File.WriteAllText(prefs, "Game_Bubble_Shooter_Record_you_points\t90\n");
+        File.WriteAllText(prefs, Main.GAME_PREFS_RECORD_YOU_POINTS + "\t90\n");
         Game.Start(Url, prefs);
         Host.Run(11);
         Assert.Equal("HIGHSCORE\n1.- Ann...300\n2.- Bob...200\n3.- Cid...100\nYou...90_", Game.Text("Titulo"));

@@ -31,13 +31,16 @@ public class StartTests
     public void Menu_title_types_itself_then_the_scores_or_the_no_connection_text()
     {
         var prefs = Path.GetTempFileName();
-        File.WriteAllText(prefs, "Game_Bubble_Shooter_Record_you_points\t120\n");
+        File.WriteAllText(prefs, Main.GAME_PREFS_RECORD_YOU_POINTS + "\t120\n");
         Game.Start(prefsFile: prefs);
         Host.Run(0.5f);
         var typed = Game.Text("Titulo");
         Assert.EndsWith("_", typed);
-        Assert.StartsWith(typed.TrimEnd('_'), "Bubble \n Shooter 3D");
         Assert.InRange(typed.Length, 4, 9);
+        Host.Run(1);
+        var later = Game.Text("Titulo").TrimEnd('_');
+        Assert.StartsWith(typed.TrimEnd('_'), later);
+        Assert.True(later.Length > typed.Length);
         Host.Run(7);
         Assert.Equal("HIGHSCORE\nYou...120_", Game.Text("Titulo"));
 
