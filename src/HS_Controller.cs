@@ -139,19 +139,19 @@ public class HS_Controller : MonoBehaviour {
   lineas = data.Split ("\n" [0]);
   
   var temp = 1;
-  for(var linea=0;linea<lineas.Length;linea++)
+  for(var linea=0;linea<lineas.Length&&temp<=player_name.Length;linea++)
   {
    if(lineas[linea].Contains("|")&&lineas[linea].Contains("."))
    {
-    player_name[linea] = lineas[linea].Substring(0,lineas[linea].IndexOf("|"));
+    player_name[temp-1] = lineas[linea].Substring(0,lineas[linea].IndexOf("|"));
     
     var parseado = 0;
     if(int.TryParse(SubStringCustom(lineas[linea],"|","."),out parseado))
-     player_score[linea] = parseado;
+     player_score[temp-1] = parseado;
     else
     {
      data_filled = false;
-     break;
+     return;
     }
     temp++;
    }

@@ -65,6 +65,13 @@ public class HighScore : MonoBehaviour
 		// Wait until the download is done
 		yield return www;
 		
+		// A failed read leaves valores null, so Update reads again.
+		if(!string.IsNullOrEmpty(www.error))
+		{
+			leyendo = false;
+			yield break;
+		}
+		
 		valores = www.text;
 		
 		string[] lines = valores.Split("\n"[0]);
@@ -107,9 +114,9 @@ public class HighScore : MonoBehaviour
 	{
 		// This connects to a server side php script that will save the names and scores.
 		// Supply it with a string representing the players name and the players score.
-		var texto = url + "/guardarHighscore.php?"+key_name1+"="+Uri.EscapeDataString(names[0])+"&p_o_i_n_t_s_1="+points[0]+
-			"&"+key_name2+"="+Uri.EscapeDataString(names[1])+"&p_o_i_n_t_s_2="+points[1]+
-				"&"+key_name3+"="+Uri.EscapeDataString(names[2])+"&p_o_i_n_t_s_3="+points[2];
+		var texto = url + "/guardarHighscore.php?"+key_name1+"="+Uri.EscapeDataString(names[0] ?? "")+"&p_o_i_n_t_s_1="+points[0]+
+			"&"+key_name2+"="+Uri.EscapeDataString(names[1] ?? "")+"&p_o_i_n_t_s_2="+points[1]+
+				"&"+key_name3+"="+Uri.EscapeDataString(names[2] ?? "")+"&p_o_i_n_t_s_3="+points[2];
 		
 		WWW wwwSave = new WWW(texto);
 		

@@ -699,9 +699,9 @@
                 this.luzMenu.intensity = this.luzMenu.intensity - UnityEngine.Time.deltaTime * 2;
             }
             // The game starts only when the camera is within 2 units of its play position and
-            // tilted to at least 85° pitch. The menu objects are destroyed every frame until then,
-            // so DestroyObject is called more than once on the same objects.
-            if (this.ObjetoEnPosicion(((UnityEngine.Component) UnityEngine.Camera.main).gameObject, this.posCamaraEnJuego, 2))
+            // tilted to at least 85° pitch; until then it keeps moving and tilting. The menu
+            // objects are destroyed then, once.
+            if (this.ObjetoEnPosicion(((UnityEngine.Component) UnityEngine.Camera.main).gameObject, this.posCamaraEnJuego, 2) && ((UnityEngine.Component) UnityEngine.Camera.main).transform.rotation.eulerAngles.x >= 85)
             {
                 UnityEngine.Object.DestroyObject(this.menu.gameObject);
                 UnityEngine.Object.DestroyObject(this.puertaIzqIni.gameObject);
@@ -939,12 +939,17 @@
         this.CancelInvoke("ContadorAlarma");
         this.CancelInvoke("UpdateDifficulty");
         this.CancelInvoke("LlenarLanzadera");
+        this.CancelInvoke("ContadorNewLevel");
+        this.mostrando_new_level = false;
+        this.updatting_difficulty = false;
         Globals.acumulate_points = 0;
         this.current_level = 1;
         this.count_new_level = 5;
         this.bolasAinstanciar = 1;
         this.timeInstantiate = 5;
         UnityEngine.Animator anim = (UnityEngine.Animator) ((UnityEngine.Component) this.text_to_next_level).GetComponent(typeof(UnityEngine.Animator));
+        anim.SetBool("Show", false);
+        anim = (UnityEngine.Animator) this.panel_new_level.GetComponent(typeof(UnityEngine.Animator));
         anim.SetBool("Show", false);
         anim = null;
         this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
@@ -1097,7 +1102,7 @@
             UnityEngine.Debug.Log("devuelvo de cero a seis ");
             return UnityEngine.Random.Range(0, 6);
         }
-        else if (this.current_level < 19)
+        else if (this.current_level < 20)
         {
             UnityEngine.Debug.Log("devuelvo de cero a siete ");
             return UnityEngine.Random.Range(0, 7);
@@ -1115,8 +1120,8 @@
     }
     
     public virtual void  UpdateDifficulty() {
-        // updatting_difficulty stays true until HideDialogNewLevel runs. This keeps a second
-        // level-up from starting while the countdown panel is on screen.
+        // updatting_difficulty stays true until HideDialogNewLevel runs or the run ends. This
+        // keeps a second level-up from starting while the countdown panel is on screen.
         if (!this.updatting_difficulty)
         {
             this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;

@@ -137,14 +137,14 @@ public class PantallaPuertaMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// The message is rebuilt every tick, but the typed prefix and index carry over, so a changed
-    /// message keeps its old prefix and continues at the same index.
+    /// The message is rebuilt every tick; the typed prefix and index carry over while the message
+    /// still starts with the typed text, and a changed message is typed again from the start.
     /// </summary>
     public virtual void WriteMessage(bool internet, string msj)
     {
-        // Runs once per message: the first call after start or after connecting clears the typed
-        // text.
-        if (!this.indexReseteado)
+        // Runs once per message: the first call after start or after connecting, or once the
+        // message no longer starts with the typed text, clears the typed text.
+        if (!this.indexReseteado || !msj.StartsWith(this.strTemp, StringComparison.Ordinal))
         {
             this.indexReseteado = true;
             this.index = 0;

@@ -26,14 +26,14 @@ public class Translate : MonoBehaviour
     public virtual void Start()
     {
         this.speedRotation = 50;
-        // The int overload of Random.Range excludes the max, so each axis is -1 or 0 and never
-        // positive; using Start's deltaTime fixes the spin step for good.
-        this.rotacion = new Vector3(UnityEngine.Random.Range(-1, 1) * Time.deltaTime * this.speedRotation, UnityEngine.Random.Range(-1, 1) * Time.deltaTime * this.speedRotation, UnityEngine.Random.Range(-1, 1) * Time.deltaTime * this.speedRotation);
+        // The int overload of Random.Range excludes the max, so each axis is -1, 0 or 1; the spin
+        // is in degrees per second.
+        this.rotacion = new Vector3(UnityEngine.Random.Range(-1, 2) * this.speedRotation, UnityEngine.Random.Range(-1, 2) * this.speedRotation, UnityEngine.Random.Range(-1, 2) * this.speedRotation);
     }
 
     public virtual void Update()
     {
         if (this.translateToDestroy) ((Component)this).transform.Translate(new Vector3(this.direction.x * Time.deltaTime, this.direction.y * Time.deltaTime, this.direction.z * Time.deltaTime));
-        if (this.rotate) ((Component)this).transform.Rotate(this.rotacion);
+        if (this.rotate) ((Component)this).transform.Rotate(this.rotacion * Time.deltaTime);
     }
 }

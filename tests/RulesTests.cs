@@ -13,7 +13,7 @@ public class RulesTests
         Globals.acumulate_points = 999;
         main.UpdateDifficulty();
         Assert.Equal("Level 1. points to next level: 1", Game.Text("TextToNextLevel"));
-        int[] widest = { 0, 1, 1, 2, 2, 2, 3, 3, 3, 3, 4, 5, 5, 5, 5, 6, 6, 6, 6, 7, 7, 7 };
+        int[] widest = { 0, 1, 1, 2, 2, 2, 3, 3, 3, 3, 4, 5, 5, 5, 5, 6, 6, 6, 6, 6, 7, 7 };
         int[] unlocking = { 3, 6, 10, 12, 16, 20 };
         for (int level = 1; level <= 21; level++)
         {

@@ -124,6 +124,14 @@ public sealed class ScoreTests : System.IDisposable
         Host.Run(0.1f);
         Assert.Equal(new[] { "Ann", "Zed", "Bob" }, later.GetNames());
         Assert.Equal(new[] { 300, 250, 200 }, later.GetPoints());
+
+        // One that has read no table yet still saves a new first place.
+        Host.InternetReachability = NetworkReachability.NotReachable;
+        var unread = new GameObject("Unread").AddComponent<HighScore>();
+        Host.Run(0.1f);
+        unread.UpdateHighScore("Eve");
+        Host.Run(0.1f);
+        Assert.StartsWith("n_a_m_e_1=Eve, p_o_i_n_t_s_1=150.\nn_a_m_e_2=, p_o_i_n_t_s_2=0.", server.Handle("/leerHighscore.php"));
     }
 
     [Fact]
@@ -141,5 +149,12 @@ public sealed class ScoreTests : System.IDisposable
         scores.fillScores("Ann|3x0.\nBob|200.");
         Assert.Equal(new[] { "Ann", null, null }, scores.GetNames());
         Assert.Equal(new[] { 0, 0, 0 }, scores.GetPoints());
+
+        // Rows go to the places in the order they come, after any other line, three at most.
+        Game.Start();
+        scores = Camera.main.GetComponent<HS_Controller>();
+        scores.fillScores("New record created successfully\nAnn|300.\nBob|200.\nCid|100.\nDan|50.");
+        Assert.Equal(new[] { "Ann", "Bob", "Cid" }, scores.GetNames());
+        Assert.Equal(new[] { 300, 200, 100 }, scores.GetPoints());
     }
 }

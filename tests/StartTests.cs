@@ -43,6 +43,10 @@ public class StartTests
         Assert.True(later.Length > typed.Length);
         Host.Run(7);
         Assert.Equal("HIGHSCORE\nYou...120_", Game.Text("Titulo"));
+        // Scores that come after that was typed are typed anew, not run on from its end.
+        Camera.main.GetComponent<HS_Controller>().fillScores("Ann|300.");
+        Host.Run(4);
+        Assert.Equal("HIGHSCORE\n1.- Ann...300\nYou...120_", Game.Text("Titulo"));
 
         Game.Start();
         Host.InternetReachability = NetworkReachability.NotReachable;
@@ -68,6 +72,12 @@ public class StartTests
         Assert.True(((AudioSource)GameObject.Find("Musica").GetComponent(typeof(AudioSource))).isPlaying);
         Assert.False(((AudioSource)GameObject.Find("MusicaMenu").GetComponent(typeof(AudioSource))).isPlaying);
         Assert.Contains(Program.ShownTexts(), t => t.text == "Level 1. points to next level: 1000");
+        Assert.Empty(Host.Errors);
+
+        // At 100 frames a second the camera is in place before it has tilted; play still begins.
+        Host.FrameLength = 0.01f;
+        try { Game.Play(); }
+        finally { Host.FrameLength = 0.02f; }
         Assert.Empty(Host.Errors);
     }
 
