@@ -706,14 +706,11 @@
                 UnityEngine.Object.DestroyObject(this.menu.gameObject);
                 UnityEngine.Object.DestroyObject(this.puertaIzqIni.gameObject);
                 UnityEngine.Object.DestroyObject(this.puertaDerIni.gameObject);
-                if (((UnityEngine.Component) UnityEngine.Camera.main).transform.rotation.eulerAngles.x >= 85)
-                {
-                    this.jugar = true;
-                    this.inMenu = false;
-                    this.pausa = false;
-                    this.moverCamara = false;
-                    this.buttonPlayActive = false;
-                }
+                this.jugar = true;
+                this.inMenu = false;
+                this.pausa = false;
+                this.moverCamara = false;
+                this.buttonPlayActive = false;
             }
             else
             {
