@@ -164,7 +164,7 @@
         this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
         ((UnityEngine.Events.UnityEvent) this.button_ok_game_over.onClick).AddListener(new UnityEngine.Events.UnityAction(((Main) this).OnClickGameOver));
         this.testInEditor = Globals.TestingInEditor();
-        this.materialesBolas = new UnityEngine.Material[UnityScript.Lang.Extensions.get_length((System.Array) this.coloresBolas)];
+        this.materialesBolas = new UnityEngine.Material[this.coloresBolas.Length];
         this.str = (XmlLector) UnityEngine.GameObject.Find("Strings").GetComponent(typeof(XmlLector));
         this.highscoreScript = (HS_Controller) ((UnityEngine.Component) ((UnityEngine.Component) UnityEngine.Camera.main).camera).GetComponent(typeof(HS_Controller));
         this.scriptSound = (Sound) UnityEngine.GameObject.Find("Sound").GetComponent(typeof(Sound));
@@ -228,12 +228,12 @@
         UnityEngine.Physics.gravity = new UnityEngine.Vector3((short) 0, (float) - 550, (short) 0);
         this.defaultText = XmlLector.GetString("your_name", "Your name", false);
         UnityEngine.Shader tempShader = UnityEngine.Shader.Find("Specular");
-        UnityEngine.Debug.Log("colores bolas prefabs " + UnityScript.Lang.Extensions.get_length((System.Array) Globals.coloresBolas));
+        UnityEngine.Debug.Log("colores bolas prefabs " + Globals.coloresBolas.Length);
         // Each colour i gets its own Specular material, which is assigned to
         // bolasColoresPrefabs[i]. The prefab array must be at least as long as the colour array,
         // and GetBallByColor depends on these colours matching exactly.
         for (int i = 0;
-             i < UnityScript.Lang.Extensions.get_length((System.Array) Globals.coloresBolas);
+             i < Globals.coloresBolas.Length;
              i++)
         {
             this.materialesBolas[i] = new UnityEngine.Material(tempShader);
@@ -1010,21 +1010,9 @@
                 }
             }
         }
+        foreach (UnityEngine.GameObject bola in this.bolasEnlanzaderaArray)
         {
-            System.Collections.IEnumerator iterator_local1 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.bolasEnlanzaderaArray);
-            while (iterator_local1.MoveNext())
-            {
-                object temp0 = iterator_local1.Current;
-                if (!(temp0 is UnityEngine.GameObject))
-                {
-                    temp0 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp0, typeof(UnityEngine.GameObject));
-                }
-                UnityEngine.GameObject bola = (UnityEngine.GameObject) temp0;
-                UnityEngine.Object.DestroyObject(bola.gameObject);
-                // Writes the element back through the UnityScript enumerator helper. The element
-                // itself is not changed.
-                UnityScript.Lang.UnityRuntimeServices.Update(iterator_local1, bola);
-            }
+            UnityEngine.Object.DestroyObject(bola.gameObject);
         }
         // The queue is cleared and set to null. Any later use needs the new list that
         // DetectarToque creates.

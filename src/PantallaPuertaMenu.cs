@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Menu title screen: types the title one character per tick for the first 5 seconds of play time,
@@ -113,16 +111,16 @@ public class PantallaPuertaMenu : MonoBehaviour
                         this.highScoreText = XmlLector.GetString("highscore", "Highscore", false).ToUpper();
                         // Each row reads as e.g. "\n1.- NAME...1200"; GetPoints and GetNames must
                         // hold at least three entries.
-                        if (this.highscoreScript.GetPoints()[0] != 0) this.highScoreText = RuntimeServices.op_Addition(this.highScoreText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\n1.- ", (object)this.highscoreScript.GetNames()[0]), "..."), this.highscoreScript.GetPoints()[0]));
-                        if (this.highscoreScript.GetPoints()[1] != 0) this.highScoreText = RuntimeServices.op_Addition(this.highScoreText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\n2.- ", (object)this.highscoreScript.GetNames()[1]), "..."), this.highscoreScript.GetPoints()[1]));
-                        if (this.highscoreScript.GetPoints()[2] != 0) this.highScoreText = RuntimeServices.op_Addition(this.highScoreText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\n3.- ", (object)this.highscoreScript.GetNames()[2]), "..."), this.highscoreScript.GetPoints()[2]));
-                        if (this.highscoreScript.GetYouPoints() != 0) this.highScoreText = RuntimeServices.op_Addition(this.highScoreText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\n", XmlLector.GetString("you", "You", false)), "..."), this.highscoreScript.GetYouPoints()));
+                        if (this.highscoreScript.GetPoints()[0] != 0) this.highScoreText += "\n1.- " + this.highscoreScript.GetNames()[0] + "..." + this.highscoreScript.GetPoints()[0];
+                        if (this.highscoreScript.GetPoints()[1] != 0) this.highScoreText += "\n2.- " + this.highscoreScript.GetNames()[1] + "..." + this.highscoreScript.GetPoints()[1];
+                        if (this.highscoreScript.GetPoints()[2] != 0) this.highScoreText += "\n3.- " + this.highscoreScript.GetNames()[2] + "..." + this.highscoreScript.GetPoints()[2];
+                        if (this.highscoreScript.GetYouPoints() != 0) this.highScoreText += "\n" + XmlLector.GetString("you", "You", false) + "..." + this.highscoreScript.GetYouPoints();
                         this.WriteMessage(this.conectadoAinternet, this.highScoreText);
                     }
                     else
                     {
                         this.highScoreText = XmlLector.GetString("highscore", "Highscore", false).ToUpper();
-                        if (this.highscoreScript.GetYouPoints() != 0) this.highScoreText = RuntimeServices.op_Addition(this.highScoreText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("\n", XmlLector.GetString("you", "You", false)), "..."), this.highscoreScript.GetYouPoints()));
+                        if (this.highscoreScript.GetYouPoints() != 0) this.highScoreText += "\n" + XmlLector.GetString("you", "You", false) + "..." + this.highscoreScript.GetYouPoints();
                         this.WriteMessage(this.conectadoAinternet, this.highScoreText);
                     }
                 }
@@ -170,8 +168,8 @@ public class PantallaPuertaMenu : MonoBehaviour
     /// </summary>
     public virtual void SumarTexto(string msj)
     {
-        this.strTemp = RuntimeServices.op_Addition(this.strTemp, (object)((char)(short)msj.ToCharArray()[this.index]));
+        this.strTemp += msj[this.index];
         this.index++;
-        this.campo.text = RuntimeServices.op_Addition(this.strTemp, "_");
+        this.campo.text = this.strTemp + "_";
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Spins the object by a fixed Euler step per frame, only while its Light is enabled.

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Corner sound toggle: sets the global listener volume and keeps the choice in PlayerPrefs as
@@ -92,7 +90,7 @@ public class Sound : MonoBehaviour
                     int sonidos;
                     if (this.sound) sonidos = 0; else sonidos = 1;
                     sound.ActivarDesactivarSonidos(sonidos != 0);
-                    PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, RuntimeServices.op_Addition(string.Empty, (object)this.sound));
+                    PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, this.sound.ToString());
                     PlayerPrefs.Save();
                 }
             }
@@ -116,7 +114,7 @@ public class Sound : MonoBehaviour
                 int sonidos;
                 if (this.sound) sonidos = 0; else sonidos = 1;
                 sound.ActivarDesactivarSonidos(sonidos != 0);
-                PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, RuntimeServices.op_Addition(string.Empty, (object)this.sound));
+                PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, this.sound.ToString());
                 PlayerPrefs.Save();
             }
         }
@@ -135,7 +133,7 @@ public class Sound : MonoBehaviour
         this.sound = activar;
         this.sound_temp_texture = !this.sound ? this.sound_off_texture : this.sound_on_texture;
         AudioListener.volume = (float)(!activar ? 0 : 1);
-        PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, RuntimeServices.op_Addition(string.Empty, (object)this.sound));
+        PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, this.sound.ToString());
         PlayerPrefs.Save();
     }
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Moves the object by direction per second when translateToDestroy is set, and optionally spins

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Debris piece: can drop its collider after 0.2 s and destroys itself once no camera sees it.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Loads localized strings from the XML asset into static tables: English and the entry matching
@@ -49,92 +47,75 @@ public class XmlLector : MonoBehaviour
         xmlDocument.XmlResolver = null;
         xmlDocument.LoadXml(this.dictionary.text);
         System.Xml.XmlNodeList xmlNodeList = xmlDocument.GetElementsByTagName("language");
-        int num = 0;
-        System.Xml.XmlNode xmlNode;
-        System.Xml.XmlNodeList xmlNodeList2;
-        bool flag;
-        bool flag2;
-        System.Xml.XmlNode xmlNode2;
+        int langsFound = 0;
+        bool isEnglish;
+        bool isSpec;
+        foreach (System.Xml.XmlNode language in xmlNodeList)
         {
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(xmlNodeList);
-            while (enumerator.MoveNext())
+            isEnglish = false;
+            isSpec = false;
+            foreach (System.Xml.XmlNode node in language.ChildNodes)
             {
-                object obj = enumerator.Current;
-                xmlNode = (System.Xml.XmlNode)RuntimeServices.Coerce(obj, typeof(System.Xml.XmlNode));
-                xmlNodeList2 = xmlNode.ChildNodes;
-                UnityRuntimeServices.Update(enumerator, xmlNode);
-                flag = false;
-                flag2 = false;
+                // A "Name" child picks the table for the following siblings, so Name must
+                // come before the strings of its language.
+                if (node.Name == "Name")
                 {
-                    IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(xmlNodeList2);
-                    while (enumerator2.MoveNext())
+                    if (node.InnerText == "English")
                     {
-                        object obj2 = enumerator2.Current;
-                        xmlNode2 = (System.Xml.XmlNode)RuntimeServices.Coerce(obj2, typeof(System.Xml.XmlNode));
-                        // A "Name" child picks the table for the following siblings, so Name must
-                        // come before the strings of its language.
-                        if (xmlNode2.Name == "Name")
+                        isEnglish = true;
+                        langsFound++;
+                    }
+                    else
+                    {
+                        // Compared with the SystemLanguage enum name, e.g. "Spanish".
+                        if (node.InnerText == Application.systemLanguage.ToString())
                         {
-                            if (xmlNode2.InnerText == "English")
-                            {
-                                flag = true;
-                                num++;
-                            }
-                            else
-                            {
-                                // Compared with the SystemLanguage enum name, e.g. "Spanish".
-                                if (xmlNode2.InnerText == RuntimeServices.op_Addition(string.Empty, (object)Application.systemLanguage))
-                                {
-                                    flag2 = true;
-                                    num++;
-                                }
-                            }
+                            isSpec = true;
+                            langsFound++;
                         }
-                        else
+                    }
+                }
+                else
+                {
+                    if (isEnglish)
+                    {
+                        // If a key repeats, the first value wins.
+                        if (!XmlLector.stringsEng.ContainsKey(node.Name))
                         {
-                            if (flag)
+                            XmlLector.stringsEng.Add(node.Name, node.InnerText);
+                        }
+                    }
+                    else
+                    {
+                        if (isSpec)
+                        {
+                            if (!XmlLector.stringsSpec.ContainsKey(node.Name))
                             {
-                                // If a key repeats, the first value wins.
-                                if (!XmlLector.stringsEng.ContainsKey(xmlNode2.Name))
-                                {
-                                    XmlLector.stringsEng.Add(xmlNode2.Name, (object)xmlNode2.InnerText);
-                                    UnityRuntimeServices.Update(enumerator2, xmlNode2);
-                                }
-                            }
-                            else
-                            {
-                                if (flag2)
-                                {
-                                    if (!XmlLector.stringsSpec.ContainsKey(xmlNode2.Name))
-                                    {
-                                        XmlLector.stringsSpec.Add(xmlNode2.Name, (object)xmlNode2.InnerText);
-                                        UnityRuntimeServices.Update(enumerator2, xmlNode2);
-                                    }
-                                }
+                                XmlLector.stringsSpec.Add(node.Name, node.InnerText);
                             }
                         }
                     }
                 }
-                // The loop stops once both English and the system language are found; when the
-                // system language is English, only the English table fills.
-                if (num == this.maxLangs)
-                {
-                    break;
-                }
-                flag = false;
-                flag2 = false;
             }
+            // The loop stops once both English and the system language are found; when the
+            // system language is English, only the English table fills.
+            if (langsFound == this.maxLangs)
+            {
+                break;
+            }
+            isEnglish = false;
+            isSpec = false;
         }
         // Only one table is kept: the system language one if it has any entries, otherwise
         // English.
         if (XmlLector.stringsSpec.Count > 0)
         {
-            ((IDictionary)XmlLector.stringsEng).Clear();
+            XmlLector.stringsEng.Clear();
             XmlLector.stringsEng = null;
         }
         else
         {
-            ((IDictionary)XmlLector.stringsSpec).Clear();
+            XmlLector.stringsSpec.Clear();
             XmlLector.stringsSpec = null;
         }
     }
@@ -146,20 +127,20 @@ public class XmlLector : MonoBehaviour
     public static string GetString(string name, string nameIfNull, bool formatLine)
     {
         string text = nameIfNull;
-        if (!RuntimeServices.EqualityOperator(XmlLector.stringsSpec, null))
+        if (XmlLector.stringsSpec != null)
         {
             if (XmlLector.stringsSpec.Count > 0 && XmlLector.stringsSpec.ContainsKey(name))
             {
-                text = (string)RuntimeServices.Coerce(XmlLector.stringsSpec[name], typeof(string));
+                text = (string)XmlLector.stringsSpec[name];
             }
         }
         else
         {
-            if (!RuntimeServices.EqualityOperator(XmlLector.stringsEng, null))
+            if (XmlLector.stringsEng != null)
             {
                 if (XmlLector.stringsEng.ContainsKey(name))
                 {
-                    text = (string)RuntimeServices.Coerce(XmlLector.stringsEng[name], typeof(string));
+                    text = (string)XmlLector.stringsEng[name];
                 }
             }
         }
