@@ -161,7 +161,7 @@
         this.current_level = 1;
         // Shows the points still needed in this level. For example, with 300 accumulated the text
         // reads 700.
-        this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
+        this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
         ((UnityEngine.Events.UnityEvent) this.button_ok_game_over.onClick).AddListener(new UnityEngine.Events.UnityAction(((Main) this).OnClickGameOver));
         this.testInEditor = Globals.TestingInEditor();
         this.materialesBolas = new UnityEngine.Material[this.coloresBolas.Length];
@@ -949,7 +949,7 @@
         anim = (UnityEngine.Animator) this.panel_new_level.GetComponent(typeof(UnityEngine.Animator));
         anim.SetBool("Show", false);
         anim = null;
-        this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
+        this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
         int temp0 = 0;
         UnityEngine.Color temp1 = this.image_ball_ui.color;
         float temp2;
@@ -1048,7 +1048,7 @@
         if (this.count_new_level > 1)
         {
             --this.count_new_level;
-            this.text_starting_level.text = XmlLector.GetString("up_difficulty", "Increasing difficulty in", false) + "... " + this.count_new_level as string;
+            this.text_starting_level.text = XmlLector.GetString("up_difficulty", "Increasing difficulty in", false) + "... " + this.count_new_level;
         }
         else
         {
@@ -1109,11 +1109,11 @@
         // keeps a second level-up from starting while the countdown panel is on screen.
         if (!this.updatting_difficulty)
         {
-            this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
+            this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
             UnityEngine.Debug.Log("entre en update difficultad " + Globals.acumulate_points);
             // A level needs 1000 accumulated points. The counter is reset to zero rather than
             // reduced, so any points above 1000 are not carried into the next level.
-            if (Globals.acumulate_points >= 1000)
+            if (Globals.acumulate_points >= Globals.points_to_next_level)
             {
                 // The ad is only loaded when the interval has passed, which matches the check
                 // ShowIntervalIntersticial makes before showing it.
@@ -1123,7 +1123,7 @@
                 }
                 this.updatting_difficulty = true;
                 this.count_new_level = 5;
-                this.text_starting_level.text = XmlLector.GetString("up_difficulty", "Increasing difficulty in", false) + "... " + this.count_new_level as string;
+                this.text_starting_level.text = XmlLector.GetString("up_difficulty", "Increasing difficulty in", false) + "... " + this.count_new_level;
                 // The game pauses during the level-up countdown, so both drops and throws stop
                 // until HideDialogNewLevel clears pausa.
                 this.pausa = true;
@@ -1131,7 +1131,7 @@
                 this.mostrando_new_level = true;
                 Globals.acumulate_points = 0;
                 ++this.current_level;
-                this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
+                this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
                 if (this.current_level == 3)
                 {
                     int temp4 = 1;
@@ -1261,7 +1261,7 @@
         this.count_new_level = 5;
         this.pausa = false;
         this.updatting_difficulty = false;
-        this.text_to_next_level.text = ((((XmlLector.GetString("level", "Level", false) + " ") + this.current_level) + ". ") + XmlLector.GetString("points_to_next", "points to next level", false)) + ": " + (1000 - Globals.acumulate_points) as string;
+        this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
         UnityEngine.Animator anim2 = (UnityEngine.Animator) ((UnityEngine.Component) this.text_to_next_level).GetComponent(typeof(UnityEngine.Animator));
         anim2.SetBool("Show", true);
         anim2 = null;
