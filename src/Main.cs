@@ -181,26 +181,11 @@
         Globals.coloresBolas = this.coloresBolas;
         this.coloresBolas = null;
         Globals.vel = new UnityEngine.Vector3[5];
-        {
-            ref UnityEngine.Vector3 temp0 = ref Globals.vel[0];
-            temp0 = new UnityEngine.Vector3((short) - 400, (short) 500, (short) 200);
-        }
-        {
-            ref UnityEngine.Vector3 temp1 = ref Globals.vel[1];
-            temp1 = new UnityEngine.Vector3((short) 300, (short) 600, (short) - 100);
-        }
-        {
-            ref UnityEngine.Vector3 temp2 = ref Globals.vel[2];
-            temp2 = new UnityEngine.Vector3((short) - 300, (short) 400, (short) 300);
-        }
-        {
-            ref UnityEngine.Vector3 temp3 = ref Globals.vel[3];
-            temp3 = new UnityEngine.Vector3((short) 300, (short) 400, (short) 100);
-        }
-        {
-            ref UnityEngine.Vector3 temp4 = ref Globals.vel[4];
-            temp4 = new UnityEngine.Vector3((short) - 300, (short) 400, (short) - 300);
-        }
+        Globals.vel[0] = new UnityEngine.Vector3(-400, 500, 200);
+        Globals.vel[1] = new UnityEngine.Vector3(300, 600, -100);
+        Globals.vel[2] = new UnityEngine.Vector3(-300, 400, 300);
+        Globals.vel[3] = new UnityEngine.Vector3(300, 400, 100);
+        Globals.vel[4] = new UnityEngine.Vector3(-300, 400, -300);
         this.luzMenu = (UnityEngine.Light) UnityEngine.GameObject.Find("LuzMenu").GetComponent(typeof(UnityEngine.Light));
         this.posCamaraMenu = new UnityEngine.Vector3((short) 10, (short) 955, (float) - 698.86);
         this.posCamaraEnJuego = new UnityEngine.Vector3((short) 0, (short) 1150, (short) 85);
@@ -501,29 +486,19 @@
     
     public virtual void  EnsureCountVisibleBalls() {
         int cont = 0;
-        UnityEngine.GameObject bolaCristal;
+        foreach (UnityEngine.GameObject bolaCristal in UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal"))
         {
-            UnityEngine.GameObject[] tempArray0 = UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal");
-            for (int iter_i1 = 0;
-                 iter_i1 < tempArray0.Length;
-                 iter_i1++)
+            // Balls at x < -453 are still in the entry chute, and balls at y <= -16.64
+            // have fallen out. Neither counts as visible.
+            if (bolaCristal.transform.position.x < -453)
             {
-                {
-                    bolaCristal = (UnityEngine.GameObject) tempArray0[iter_i1];
-                    bool istest;
-                    // Balls at x < -453 are still in the entry chute, and balls at y <= -16.64
-                    // have fallen out. Neither counts as visible.
-                    if (istest = (bolaCristal.transform.position.x < - 453))
-                    {
-                        continue;
-                    }
-                    if ((istest = (bolaCristal.transform.position.y <= - 16.63873f)))
-                    {
-                        continue;
-                    }
-                    ++cont;
-                }
+                continue;
             }
+            if (bolaCristal.transform.position.y <= -16.63873f)
+            {
+                continue;
+            }
+            ++cont;
         }
         if (cont != Globals.bolasVisibles)
         {
@@ -536,31 +511,13 @@
     }
     
     public virtual void  OnOffScriptsBolas(bool on) {
-        UnityEngine.GameObject bolasCristal;
+        foreach (UnityEngine.GameObject bolasCristal in UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal"))
         {
-            UnityEngine.GameObject[] tempArray0 = UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal");
-            for (int iter_i1 = 0;
-                 iter_i1 < tempArray0.Length;
-                 iter_i1++)
-            {
-                {
-                    bolasCristal = (UnityEngine.GameObject) tempArray0[iter_i1];
-                    ((UnityEngine.Behaviour) ((Bola) bolasCristal.GetComponent(typeof(Bola)))).enabled = on;
-                }
-            }
+            ((UnityEngine.Behaviour) ((Bola) bolasCristal.GetComponent(typeof(Bola)))).enabled = on;
         }
-        UnityEngine.GameObject proximasBolas;
+        foreach (UnityEngine.GameObject proximasBolas in UnityEngine.GameObject.FindGameObjectsWithTag("BolaProxima"))
         {
-            UnityEngine.GameObject[] tempArray1 = UnityEngine.GameObject.FindGameObjectsWithTag("BolaProxima");
-            for (int iter_i3 = 0;
-                 iter_i3 < tempArray1.Length;
-                 iter_i3++)
-            {
-                {
-                    proximasBolas = (UnityEngine.GameObject) tempArray1[iter_i3];
-                    ((UnityEngine.Behaviour) ((BolaProxima) proximasBolas.GetComponent(typeof(BolaProxima)))).enabled = on;
-                }
-            }
+            ((UnityEngine.Behaviour) ((BolaProxima) proximasBolas.GetComponent(typeof(BolaProxima)))).enabled = on;
         }
     }
     
@@ -950,12 +907,9 @@
         anim.SetBool("Show", false);
         anim = null;
         this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
-        int temp0 = 0;
-        UnityEngine.Color temp1 = this.image_ball_ui.color;
-        float temp2;
-        temp1.a = temp2 = temp0;
-        UnityEngine.Color temp3;
-        this.image_ball_ui.color = temp3 = temp1;
+        UnityEngine.Color color = this.image_ball_ui.color;
+        color.a = 0;
+        this.image_ball_ui.color = color;
         this.power_unblocked.text = string.Empty;
         if (this.dialogo != null)
         {
@@ -997,18 +951,9 @@
     }
     
     public virtual void  DestruirBolas() {
-        UnityEngine.GameObject bolasCristal;
+        foreach (UnityEngine.GameObject bolasCristal in UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal"))
         {
-            UnityEngine.GameObject[] tempArray0 = UnityEngine.GameObject.FindGameObjectsWithTag("BolaCristal");
-            for (int iter_i1 = 0;
-                 iter_i1 < tempArray0.Length;
-                 iter_i1++)
-            {
-                {
-                    bolasCristal = (UnityEngine.GameObject) tempArray0[iter_i1];
-                    UnityEngine.Object.DestroyObject(bolasCristal.gameObject);
-                }
-            }
+            UnityEngine.Object.DestroyObject(bolasCristal.gameObject);
         }
         foreach (UnityEngine.GameObject bola in this.bolasEnlanzaderaArray)
         {
@@ -1134,78 +1079,57 @@
                 this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
                 if (this.current_level == 3)
                 {
-                    int temp4 = 1;
-                    UnityEngine.Color temp5 = this.image_ball_ui.color;
-                    float temp6;
-                    temp5.a = temp6 = temp4;
-                    UnityEngine.Color temp7;
-                    this.image_ball_ui.color = temp7 = temp5;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[0];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else if (this.current_level == 6)
                 {
-                    int temp8 = 1;
-                    UnityEngine.Color temp9 = this.image_ball_ui.color;
-                    float temp10;
-                    temp9.a = temp10 = temp8;
-                    UnityEngine.Color temp11;
-                    this.image_ball_ui.color = temp11 = temp9;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[1];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else if (this.current_level == 10)
                 {
-                    int temp12 = 1;
-                    UnityEngine.Color temp13 = this.image_ball_ui.color;
-                    float temp14;
-                    temp13.a = temp14 = temp12;
-                    UnityEngine.Color temp15;
-                    this.image_ball_ui.color = temp15 = temp13;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[2];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else if (this.current_level == 12)
                 {
-                    int temp16 = 1;
-                    UnityEngine.Color temp17 = this.image_ball_ui.color;
-                    float temp18;
-                    temp17.a = temp18 = temp16;
-                    UnityEngine.Color temp19;
-                    this.image_ball_ui.color = temp19 = temp17;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[3];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else if (this.current_level == 16)
                 {
-                    int temp20 = 1;
-                    UnityEngine.Color temp21 = this.image_ball_ui.color;
-                    float temp22;
-                    temp21.a = temp22 = temp20;
-                    UnityEngine.Color temp23;
-                    this.image_ball_ui.color = temp23 = temp21;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[4];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else if (this.current_level == 20)
                 {
-                    int temp24 = 1;
-                    UnityEngine.Color temp25 = this.image_ball_ui.color;
-                    float temp26;
-                    temp25.a = temp26 = temp24;
-                    UnityEngine.Color temp27;
-                    this.image_ball_ui.color = temp27 = temp25;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 1;
+                    this.image_ball_ui.color = color;
                     this.image_ball_ui.sprite = this.sprites_balls[5];
                     this.power_unblocked.text = XmlLector.GetString("color_unblock", "New ball unblocked!", false);
                 }
                 else
                 {
-                    int temp28 = 0;
-                    UnityEngine.Color temp29 = this.image_ball_ui.color;
-                    float temp30;
-                    temp29.a = temp30 = temp28;
-                    UnityEngine.Color temp31;
-                    this.image_ball_ui.color = temp31 = temp29;
+                    UnityEngine.Color color = this.image_ball_ui.color;
+                    color.a = 0;
+                    this.image_ball_ui.color = color;
                     this.power_unblocked.text = string.Empty;
                 }
                 UnityEngine.Animator anim = (UnityEngine.Animator) ((UnityEngine.Component) this.text_to_next_level).GetComponent(typeof(UnityEngine.Animator));
@@ -1397,23 +1321,14 @@
     }
     
     public virtual UnityEngine.GameObject GetBallByColor(UnityEngine.Color col) {
-        UnityEngine.GameObject bolaColor;
+        foreach (UnityEngine.GameObject bolaColor in this.bolasColoresPrefabs)
         {
-            UnityEngine.GameObject[] tempArray0 = this.bolasColoresPrefabs;
-            for (int iter_i1 = 0;
-                 iter_i1 < tempArray0.Length;
-                 iter_i1++)
+            // Colours must match exactly. Prefab materials get their colours from
+            // coloresBolas in Start, and launcher balls get theirs from the same array, so
+            // a match is expected. Any colour that does not match falls back to prefab 0.
+            if (bolaColor.renderer.material.color == col)
             {
-                {
-                    bolaColor = (UnityEngine.GameObject) tempArray0[iter_i1];
-                    // Colours must match exactly. Prefab materials get their colours from
-                    // coloresBolas in Start, and launcher balls get theirs from the same array, so
-                    // a match is expected. Any colour that does not match falls back to prefab 0.
-                    if (bolaColor.renderer.material.color == col)
-                    {
-                        return bolaColor;
-                    }
-                }
+                return bolaColor;
             }
         }
         return this.bolasColoresPrefabs[0];
