@@ -102,12 +102,9 @@ public class Bola : MonoBehaviour {
 				textMesh.color = colorPuntos;
 				// The text starts fully transparent, so whatever displays it has to raise the
 				// alpha.
-				var alphaInicial = 0;
 				var colorTexto = textMesh.color;
-				var alphaTexto = alphaInicial;
-				colorTexto.a = alphaTexto;
-				var colorFinal = colorTexto;
-				textMesh.color = colorFinal;
+				colorTexto.a = 0;
+				textMesh.color = colorTexto;
 			}
 			
 			// A broken ball is removed once fewer than two children remain, that is, after its
@@ -138,12 +135,9 @@ public class Bola : MonoBehaviour {
 					textMesh.text = ("-" + Globals.puntosPorBolaRota);
 					this.colorPuntos = Color.red;									
 					textMesh.color = Color.red;
-					var alphaInicial = 0;
 					var colorTexto = textMesh.color;
-					var alphaTexto = alphaInicial;
-					colorTexto.a = alphaTexto;
-					var colorFinal = colorTexto;
-					textMesh.color = colorFinal;
+					colorTexto.a = 0;
+					textMesh.color = colorTexto;
 				}
 			}
 		}
@@ -217,12 +211,9 @@ public class Bola : MonoBehaviour {
 				Globals.puntos = (Globals.puntos + puntosBonus);
 				Globals.acumulate_points = (Globals.acumulate_points + puntosBonus);
 				textMeshBonus.color = Color.blue;
-				var alphaInicial = 0;
 				var colorTexto = textMeshBonus.color;
-				var alphaTexto = alphaInicial;
-				colorTexto.a = alphaTexto;
-				var colorFinal = colorTexto;
-				textMeshBonus.color = colorFinal;
+				colorTexto.a = 0;
+				textMeshBonus.color = colorTexto;
 			}
 		}
 		var mainScript = ((Main)GameObject.Find("Script").GetComponent("Main"));

@@ -39,12 +39,8 @@ public class Dialog3D : MonoBehaviour {
 		textoContinuar.text = XmlLector.GetString("continue", "CONTINUE", false);
 		luz = new GameObject("SpotLight");
 		Vector3 angulos = luz.transform.eulerAngles;
-		{
-			int anguloX = 90;
-			angulos.x = anguloX;
-			var nuevosAngulos = angulos;
-			luz.transform.eulerAngles = nuevosAngulos;
-		}
+		angulos.x = 90;
+		luz.transform.eulerAngles = angulos;
 		luz.AddComponent(typeof(Light));
 		Light light = (Light)luz.GetComponent("Light");
 		light.type = LightType.Spot;
@@ -64,30 +60,18 @@ public class Dialog3D : MonoBehaviour {
 		transform.position = Camera.main.transform.position;
 		
 		Vector3 to = transform.position;
-		{
-			float posY = to.y - 80;
-			to.y = posY;
-			var nuevaPos = to;
-			transform.position = nuevaPos;
-		}
+		to.y -= 80;
+		transform.position = to;
 		luz.transform.position = transform.position;
 		Vector3 to2 = luz.transform.position;
-		{
-			float posLuzY = transform.position.y + 50f;
-			to2.y = posLuzY;
-			var nuevaPosLuz = to2;
-			luz.transform.position = nuevaPosLuz;
-		}
+		to2.y = transform.position.y + 50f;
+		luz.transform.position = to2;
 		
 		backGroundAlphaBlack.transform.position = transform.position;
-		{
-			// This reuses "to", whose x and z come from the dialog's position, so the backdrop
-			// stays aligned with it.
-			float posFondoY = backGroundAlphaBlack.transform.position.y - 20;
-			to.y = posFondoY;
-			var nuevaPosFondo = to;
-			backGroundAlphaBlack.transform.position = nuevaPosFondo;
-		}
+		// This reuses "to", whose x and z come from the dialog's position, so the backdrop
+		// stays aligned with it.
+		to.y = backGroundAlphaBlack.transform.position.y - 20;
+		backGroundAlphaBlack.transform.position = to;
 		
 		if(gameObject.renderer.material.color.a <= 1){
 			backGroundAlphaBlack.renderer.material.color = Color.Lerp(backGroundAlphaBlack.renderer.material.color, new Color(backGroundAlphaBlack.renderer.material.color.r, backGroundAlphaBlack.renderer.material.color.g, backGroundAlphaBlack.renderer.material.color.b, 1f), 0.05f);

@@ -22,9 +22,8 @@ public class FadeTextMesh : MonoBehaviour
     {
         this.t = (TextMesh)this.GetComponent("TextMesh");
         Color c = this.t.color;
-        float a = (float)0;
-        c.a = a;
-        Color color = this.t.color = c;
+        c.a = 0;
+        this.t.color = c;
     }
 
     public virtual void Update()

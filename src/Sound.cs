@@ -53,7 +53,7 @@ public class Sound : MonoBehaviour
     public virtual void Awake()
     {
         // Any stored value other than "True" means muted; a missing key defaults to on.
-        this.sound = (!PlayerPrefs.GetString(Sound.GAME_PREFS_SOUND, "True").Equals("True") ? 0 : 1) != 0;
+        this.sound = PlayerPrefs.GetString(Sound.GAME_PREFS_SOUND, "True").Equals("True");
         this.ActivarDesactivarSonidos(this.sound);
     }
 
@@ -86,10 +86,7 @@ public class Sound : MonoBehaviour
                 // Only the Began phase counts, so a held finger toggles once.
                 if (this.button_sound_rect.Contains(position) && touch.phase == TouchPhase.Began)
                 {
-                    Sound sound = this;
-                    int sonidos;
-                    if (this.sound) sonidos = 0; else sonidos = 1;
-                    sound.ActivarDesactivarSonidos(sonidos != 0);
+                    this.ActivarDesactivarSonidos(!this.sound);
                     PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, this.sound.ToString());
                     PlayerPrefs.Save();
                 }
@@ -110,10 +107,7 @@ public class Sound : MonoBehaviour
         {
             if (GUI.Button(this.button_sound_rect, this.sound_temp_texture))
             {
-                Sound sound = this;
-                int sonidos;
-                if (this.sound) sonidos = 0; else sonidos = 1;
-                sound.ActivarDesactivarSonidos(sonidos != 0);
+                this.ActivarDesactivarSonidos(!this.sound);
                 PlayerPrefs.SetString(Sound.GAME_PREFS_SOUND, this.sound.ToString());
                 PlayerPrefs.Save();
             }
