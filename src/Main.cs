@@ -148,7 +148,7 @@
     private int current_level = 1;
     private bool mostrando_new_level;
     private int count_new_level = 5;
-    private bool updatting_difficulty;
+    private bool updating_difficulty;
     public UnityEngine.Color32[] colors_next_levels;
     public UnityEngine.Sprite[] sprites_balls;
     public UnityEngine.UI.Image image_ball_ui;
@@ -345,7 +345,7 @@
             {
                 return ;
             }
-            this.ExitSlpashScreen();
+            this.ExitSplashScreen();
             if (!this.musicaMenuIniciada)
             {
                 this.musicaMenuIniciada = true;
@@ -543,7 +543,7 @@
         }
     }
     
-    public virtual void  ExitSlpashScreen() {
+    public virtual void  ExitSplashScreen() {
         // ObjetoEnPosicion is called with tolerance 20, so the slide stops once the camera is
         // within 20 units of the menu spot.
         if (!this.moverCamara && !this.ObjetoEnPosicion(((UnityEngine.Component) UnityEngine.Camera.main).gameObject, this.posCamaraMenu, 20))
@@ -746,9 +746,9 @@
         this.puertaIzqIni.transform.position = this.posPuertaIniIzqAbierta;
         this.puertaDerIni.transform.position = this.posPuertaIniDerAbierta;
         this.buttonPlay = UnityEngine.GameObject.Find("BotonJugar");
-        UnityEngine.TextMesh a = ((UnityEngine.TextMesh) UnityEngine.GameObject.Find("BotonTextoPlay").GetComponent(typeof(UnityEngine.TextMesh)));
-        a.text = XmlLector.GetString("play", "Play", false);
-        a = null;
+        UnityEngine.TextMesh textMesh = ((UnityEngine.TextMesh) UnityEngine.GameObject.Find("BotonTextoPlay").GetComponent(typeof(UnityEngine.TextMesh)));
+        textMesh.text = XmlLector.GetString("play", "Play", false);
+        textMesh = null;
     }
     
     public virtual void  ResetGame() {
@@ -895,7 +895,7 @@
         this.CancelInvoke("LlenarLanzadera");
         this.CancelInvoke("ContadorNewLevel");
         this.mostrando_new_level = false;
-        this.updatting_difficulty = false;
+        this.updating_difficulty = false;
         Globals.acumulate_points = 0;
         this.current_level = 1;
         this.count_new_level = 5;
@@ -1050,9 +1050,9 @@
     }
     
     public virtual void  UpdateDifficulty() {
-        // updatting_difficulty stays true until HideDialogNewLevel runs or the run ends. This
+        // updating_difficulty stays true until HideDialogNewLevel runs or the run ends. This
         // keeps a second level-up from starting while the countdown panel is on screen.
-        if (!this.updatting_difficulty)
+        if (!this.updating_difficulty)
         {
             this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
             UnityEngine.Debug.Log("entre en update difficultad " + Globals.acumulate_points);
@@ -1066,7 +1066,7 @@
                 {
                     AdmobAd.Instance().LoadInterstitialAd(true);
                 }
-                this.updatting_difficulty = true;
+                this.updating_difficulty = true;
                 this.count_new_level = 5;
                 this.text_starting_level.text = XmlLector.GetString("up_difficulty", "Increasing difficulty in", false) + "... " + this.count_new_level;
                 // The game pauses during the level-up countdown, so both drops and throws stop
@@ -1184,17 +1184,17 @@
         this.mostrando_new_level = false;
         this.count_new_level = 5;
         this.pausa = false;
-        this.updatting_difficulty = false;
+        this.updating_difficulty = false;
         this.text_to_next_level.text = XmlLector.GetString("level", "Level", false) + " " + this.current_level + ". " + XmlLector.GetString("points_to_next", "points to next level", false) + ": " + (Globals.points_to_next_level - Globals.acumulate_points);
         UnityEngine.Animator anim2 = (UnityEngine.Animator) ((UnityEngine.Component) this.text_to_next_level).GetComponent(typeof(UnityEngine.Animator));
         anim2.SetBool("Show", true);
         anim2 = null;
     }
     
-    public virtual bool ObjetoEnPosicion(UnityEngine.GameObject obj, UnityEngine.Vector3 compAbierta, int maxDistancian) {
+    public virtual bool ObjetoEnPosicion(UnityEngine.GameObject obj, UnityEngine.Vector3 pos, int maxDistancia) {
         // The check is a strict "less than". A tolerance of 0 is never satisfied, and the int
         // tolerance is widened to float for the comparison.
-        return UnityEngine.Vector3.Distance(obj.transform.position, compAbierta) < maxDistancian;
+        return UnityEngine.Vector3.Distance(obj.transform.position, pos) < maxDistancia;
     }
     
     public virtual void  LlenarLanzadera() {
