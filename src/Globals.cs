@@ -36,15 +36,15 @@ public static class Globals
 			
                 if(textoBolasVisibles == null)
                 {
-                    var a = GameObject.Find("BolasVisiblesText");
+                    var go = GameObject.Find("BolasVisiblesText");
 				
-                    if(a!=null)
+                    if(go!=null)
                     {
-                        textoBolasVisibles = a.GetComponent(typeof(TextMesh)) as TextMesh;
+                        textoBolasVisibles = go.GetComponent(typeof(TextMesh)) as TextMesh;
 					
                         textoBolasVisibles.text = string.Empty+bolasVisibles;
 					
-                        a = null;
+                        go = null;
                     }
                 }else 
                 {
@@ -71,15 +71,15 @@ public static class Globals
 			
 			if(textoBolasPerdidas == null)
 			{
-				var a = GameObject.Find("BolasPerdidasText");
+				var go = GameObject.Find("BolasPerdidasText");
 				
-				if(a!=null)
+				if(go!=null)
 				{
-					textoBolasPerdidas = a.GetComponent(typeof(TextMesh)) as TextMesh;
+					textoBolasPerdidas = go.GetComponent(typeof(TextMesh)) as TextMesh;
 					
 					textoBolasPerdidas.text = string.Empty+bolasPerdidas;
 					
-					a = null;
+					go = null;
 				}
 			}else 
 			{
@@ -89,14 +89,14 @@ public static class Globals
 		
 		public static bool TestingInEditor()
 		{
-			var a = Application.platform.Equals(RuntimePlatform.WindowsEditor);
+			var enEditor = Application.platform.Equals(RuntimePlatform.WindowsEditor);
 			
-			if(a == false)
+			if(enEditor == false)
 			{
-				a = Application.platform.Equals(RuntimePlatform.OSXEditor);
+				enEditor = Application.platform.Equals(RuntimePlatform.OSXEditor);
 			}
 			
-			return a;
+			return enEditor;
 		}
 		
 		public static Transform GetChildByName(Transform parent,string name)

@@ -106,8 +106,8 @@ public class HS_Controller : MonoBehaviour {
    animator.SetBool("Show",false);
    animator.SetInteger("TypeDialog",animator.GetInteger("TypeDialog"));
    Debug.Log("cierro dialogo");
-   Main p = (Main)GameObject.Find("Script").GetComponent("Main");
-   p.Amenu ();
+   Main main = (Main)GameObject.Find("Script").GetComponent("Main");
+   main.Amenu ();
   }
  }
 
@@ -138,22 +138,22 @@ public class HS_Controller : MonoBehaviour {
   lineas = new string[data.Length];
   lineas = data.Split ("\n" [0]);
   
-  var temp = 1;
-  for(var linea=0;linea<lineas.Length&&temp<=player_name.Length;linea++)
+  var fila = 1;
+  for(var linea=0;linea<lineas.Length&&fila<=player_name.Length;linea++)
   {
    if(lineas[linea].Contains("|")&&lineas[linea].Contains("."))
    {
-    player_name[temp-1] = lineas[linea].Substring(0,lineas[linea].IndexOf("|"));
+    player_name[fila-1] = lineas[linea].Substring(0,lineas[linea].IndexOf("|"));
     
     var parseado = 0;
     if(int.TryParse(SubStringCustom(lineas[linea],"|","."),out parseado))
-     player_score[temp-1] = parseado;
+     player_score[fila-1] = parseado;
     else
     {
      data_filled = false;
      return;
     }
-    temp++;
+    fila++;
    }
   }
   data_filled = true;
@@ -204,7 +204,7 @@ public class HS_Controller : MonoBehaviour {
      doc.LoadXml(dictionary.text);
      XmlNodeList langs;
      langs = doc.GetElementsByTagName("language");
-     int maxs = 0;
+     int langsFound = 0;
 
   bool isEnglish = false;
   bool isSpec = false;
@@ -218,12 +218,12 @@ public class HS_Controller : MonoBehaviour {
      
      if(node.InnerText=="English"){
       isEnglish = true;
-      maxs++;
+      langsFound++;
      }
      else if(node.InnerText ==""+Application.systemLanguage)
      {
       isSpec = true;
-      maxs++;
+      langsFound++;
      }
      continue;
     }
@@ -244,7 +244,7 @@ public class HS_Controller : MonoBehaviour {
      continue;
     }
    }
-   if(maxs==maxLangs)
+   if(langsFound==maxLangs)
     break;
    isEnglish = false;
    isSpec = false;
@@ -315,10 +315,10 @@ public class HS_Controller : MonoBehaviour {
  public virtual bool Showing_cancelable_dialog(){
   return showing_dialog;
  }
- public virtual string SubStringCustom(string st,string a1,string a2)
+ public virtual string SubStringCustom(string texto,string desde,string hasta)
  {
-  string temporal = st.Substring (st.IndexOf (a1)+a1.Length);
-  return temporal.Substring (0,temporal.IndexOf (a2));
+  string resto = texto.Substring (texto.IndexOf (desde)+desde.Length);
+  return resto.Substring (0,resto.IndexOf (hasta));
  }
 
 

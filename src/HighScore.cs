@@ -137,22 +137,22 @@ public class HighScore : MonoBehaviour
 
     public virtual bool NuevoRecord()
     {
-        bool a = Globals.puntos > 0;
+        bool nuevo = Globals.puntos > 0;
 
-        if (a)
+        if (nuevo)
         {
-            a = Globals.puntos > points[0];
-            if (!a)
+            nuevo = Globals.puntos > points[0];
+            if (!nuevo)
             {
-                a = Globals.puntos > points[1];
+                nuevo = Globals.puntos > points[1];
             }
-            if (!a)
+            if (!nuevo)
             {
-                a = Globals.puntos > points[2];
+                nuevo = Globals.puntos > points[2];
             }
         }
 
-        return a;
+        return nuevo;
     }
 
     public virtual void UpdateHighScore(string nameRecordTemp)
@@ -193,11 +193,11 @@ public class HighScore : MonoBehaviour
         StartCoroutine(SavePoints());
     }
 	
-    public virtual string SubStringCustom(string st, string a1, string a2)
+    public virtual string SubStringCustom(string texto, string desde, string hasta)
     {
-        string a = st.Substring(st.IndexOf(a1) + a1.Length);
+        string resto = texto.Substring(texto.IndexOf(desde) + desde.Length);
 
-        return a.Substring(0, a.IndexOf(a2));
+        return resto.Substring(0, resto.IndexOf(hasta));
     }
 	
     public virtual void GUILabelWithShadow(Color color,Rect rect,string str)
