@@ -33,11 +33,11 @@ public class FadeTextMesh : MonoBehaviour
 
     public virtual void ShowPunto()
     {
-        if ((UnityEngine.Object)this.t != (UnityEngine.Object)null)
+        if (this.t != null)
         {
             if (!this.contar)
             {
-                if ((double)this.t.color.a < 1.0)
+                if (this.t.color.a < 1.0)
                 {
                     this.FadeOn();
                 }
@@ -51,9 +51,9 @@ public class FadeTextMesh : MonoBehaviour
             else if ((double)Time.time - (double)this.currentTimePoints > (double)this.timePoints)
             {
                 this.FadeOff();
-                if ((double)this.t.color.a < 0.1)
+                if (this.t.color.a < 0.1)
                 {
-                    UnityEngine.Object.DestroyObject((UnityEngine.Object)this.gameObject);
+                    UnityEngine.Object.DestroyObject(this.gameObject);
                 }
             }
             // Growth is per frame, not per second, so the final size depends on frame rate.
@@ -65,14 +65,14 @@ public class FadeTextMesh : MonoBehaviour
     {
         // Lerping toward alpha 2, not 1, keeps the step from shrinking to nothing near the top, so
         // alpha actually reaches 1 and the hold phase can start.
-        this.t.color = Color.Lerp(this.t.color, new Color(this.t.color.r, this.t.color.g, this.t.color.b, (float)2), 0.05f);
+        this.t.color = Color.Lerp(this.t.color, new Color(this.t.color.r, this.t.color.g, this.t.color.b, 2), 0.05f);
     }
 
     public virtual void FadeOff()
     {
         // Aiming at alpha -1 likewise lets alpha pass below 0.1 in finite frames, which is what
         // triggers destruction.
-        this.t.color = Color.Lerp(this.t.color, new Color(this.t.color.r, this.t.color.g, this.t.color.b, (float)-1), 0.05f);
+        this.t.color = Color.Lerp(this.t.color, new Color(this.t.color.r, this.t.color.g, this.t.color.b, -1), 0.05f);
     }
 
     public virtual void Main()

@@ -62,7 +62,7 @@ public class PantallaPuertaMenu : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.highscoreScript = (HS_Controller)((Component)((Component)Camera.main).camera).GetComponent(typeof(HS_Controller));
+        this.highscoreScript = (HS_Controller)Camera.main.camera.GetComponent(typeof(HS_Controller));
     }
 
     public virtual void Start()
@@ -70,7 +70,7 @@ public class PantallaPuertaMenu : MonoBehaviour
         this.str = (XmlLector)GameObject.Find("Strings").GetComponent(typeof(XmlLector));
         this.app_name = "Bubble \n Shooter 3D";
         this.internetMessage = "Por favor conectese a internet \npara consultar las \npuntuaciones maximas";
-        this.campo = (TextMesh)((Component)this).GetComponent(typeof(TextMesh));
+        this.campo = (TextMesh)this.GetComponent(typeof(TextMesh));
         this.campo.text = "_";
     }
 
@@ -155,7 +155,7 @@ public class PantallaPuertaMenu : MonoBehaviour
             if (!this.cambiadaPosTextoPantalla)
             {
                 this.cambiadaPosTextoPantalla = true;
-                ((Component)this.campo).transform.localPosition = new Vector3((float)0, 2.42f, 3.7f);
+                this.campo.transform.localPosition = new Vector3(0, 2.42f, 3.7f);
             }
 
             this.SumarTexto(msj);

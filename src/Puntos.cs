@@ -27,9 +27,9 @@ public class Puntos : MonoBehaviour
 
     public virtual void Start()
     {
-        this.textMesh = (TextMesh)UnityEngine.Object.Instantiate(textMeshPrefab, new Vector3(((Component)this).transform.position.x, ((Component)this).transform.position.y + 20, (float)0), ((Component)textMeshPrefab).transform.rotation);
+        this.textMesh = (TextMesh)UnityEngine.Object.Instantiate(textMeshPrefab, new Vector3(this.transform.position.x, this.transform.position.y + 20, 0), textMeshPrefab.transform.rotation);
         // The target alpha of 2 lets the 10% per-frame lerp pass 1 instead of only approaching it.
-        this.colorPuntos = new Color(this.textMesh.color.r, this.textMesh.color.g, this.textMesh.color.b, (float)2);
+        this.colorPuntos = new Color(this.textMesh.color.r, this.textMesh.color.g, this.textMesh.color.b, 2);
     }
 
     public virtual void Update()
@@ -51,20 +51,20 @@ public class Puntos : MonoBehaviour
             this.FadeOff();
             // Destroyed once the fade-out is done; the spawned TextMesh is a separate object that
             // this destroy does not touch.
-            if (this.textMesh.color.a < 0.1) UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)this).gameObject);
+            if (this.textMesh.color.a < 0.1) UnityEngine.Object.DestroyObject(this.gameObject);
         }
 
-        ((Component)this).transform.Translate(Vector3.up * Time.deltaTime * (float)15);
+        this.transform.Translate(Vector3.up * Time.deltaTime * 15);
         this.textMesh.characterSize = this.textMesh.characterSize + 1 * Time.deltaTime * 20;
     }
 
     public virtual void FadeOn()
     {
-        this.textMesh.color = Color.Lerp(this.textMesh.color, new Color(this.colorPuntos.r, this.colorPuntos.g, this.colorPuntos.b, (float)2), 0.1f);
+        this.textMesh.color = Color.Lerp(this.textMesh.color, new Color(this.colorPuntos.r, this.colorPuntos.g, this.colorPuntos.b, 2), 0.1f);
     }
 
     public virtual void FadeOff()
     {
-        this.textMesh.color = Color.Lerp(this.textMesh.color, new Color(this.colorPuntos.r, this.colorPuntos.g, this.colorPuntos.b, (float)0), 0.1f);
+        this.textMesh.color = Color.Lerp(this.textMesh.color, new Color(this.colorPuntos.r, this.colorPuntos.g, this.colorPuntos.b, 0), 0.1f);
     }
 }

@@ -17,7 +17,7 @@ public class Rotate : MonoBehaviour
 
     public virtual void Start()
     {
-        this.luz = (Light)((Component)this).GetComponent("Light");
+        this.luz = (Light)this.GetComponent("Light");
     }
 
     /// <summary>
@@ -25,6 +25,6 @@ public class Rotate : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (((Behaviour)this.luz).enabled) ((Component)this).transform.Rotate(this.rotation);
+        if (this.luz.enabled) this.transform.Rotate(this.rotation);
     }
 }

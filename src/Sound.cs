@@ -62,8 +62,8 @@ public class Sound : MonoBehaviour
         this.script = GameObject.Find("Script");
         // The found object is thrown away right away, so script stays null.
         this.script = null;
-        this.wp8 = Application.platform.Equals((object)RuntimePlatform.WP8Player);
-        this.iphone = Application.platform.Equals((object)RuntimePlatform.IPhonePlayer);
+        this.wp8 = Application.platform.Equals(RuntimePlatform.WP8Player);
+        this.iphone = Application.platform.Equals(RuntimePlatform.IPhonePlayer);
     }
 
     public virtual void Update()
@@ -74,7 +74,7 @@ public class Sound : MonoBehaviour
         this.button_sound_rect = new Rect((float)(Screen.width - this.s_button), (float)0, (float)this.s_button, (float)this.s_button);
         // Since no platform is both iPhone and WP8, this condition is always true.
         if (!this.iphone || !this.wp8) if (Input.GetKeyDown(KeyCode.Menu)) this.menu = !this.menu;
-        if (!Application.platform.Equals((object)RuntimePlatform.WindowsEditor) && !Application.platform.Equals((object)RuntimePlatform.OSXEditor) && Input.touchCount > 0)
+        if (!Application.platform.Equals(RuntimePlatform.WindowsEditor) && !Application.platform.Equals(RuntimePlatform.OSXEditor) && Input.touchCount > 0)
         {
             for (int i = 0; i < Input.touchCount; i++)
             {
@@ -103,7 +103,7 @@ public class Sound : MonoBehaviour
         GUI.skin.button.active.background = (Texture2D)null;
         // In the editor the GUI button handles clicks; on devices only the texture is drawn and
         // taps are handled in Update.
-        if (Application.platform.Equals((object)RuntimePlatform.WindowsEditor) || Application.platform.Equals((object)RuntimePlatform.OSXEditor))
+        if (Application.platform.Equals(RuntimePlatform.WindowsEditor) || Application.platform.Equals(RuntimePlatform.OSXEditor))
         {
             if (GUI.Button(this.button_sound_rect, this.sound_temp_texture))
             {

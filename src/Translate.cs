@@ -32,7 +32,7 @@ public class Translate : MonoBehaviour
 
     public virtual void Update()
     {
-        if (this.translateToDestroy) ((Component)this).transform.Translate(new Vector3(this.direction.x * Time.deltaTime, this.direction.y * Time.deltaTime, this.direction.z * Time.deltaTime));
-        if (this.rotate) ((Component)this).transform.Rotate(this.rotacion * Time.deltaTime);
+        if (this.translateToDestroy) this.transform.Translate(new Vector3(this.direction.x * Time.deltaTime, this.direction.y * Time.deltaTime, this.direction.z * Time.deltaTime));
+        if (this.rotate) this.transform.Rotate(this.rotacion * Time.deltaTime);
     }
 }

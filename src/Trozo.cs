@@ -18,8 +18,8 @@ public class Trozo : MonoBehaviour
 
     public virtual void Start()
     {
-        if (this.destroyAfterTime) ((MonoBehaviour)this).Invoke("DesactivarCollider", this.timeDestroy);
-        ((Renderer)((Component)this).renderer).enabled = true;
+        if (this.destroyAfterTime) this.Invoke("DesactivarCollider", this.timeDestroy);
+        this.renderer.enabled = true;
     }
 
     public virtual void Update()
@@ -28,14 +28,14 @@ public class Trozo : MonoBehaviour
 
     public virtual void DesactivarCollider()
     {
-        if ((bool)((UnityEngine.Object)((Component)((Component)this).transform).collider)) ((Collider)((Component)((Component)this).transform).collider).enabled = false;
+        if (this.transform.collider) this.transform.collider.enabled = false;
     }
 
     public virtual void OnBecameInvisible()
     {
         // Once the parent has fewer than 5 children it is destroyed too, taking the other pieces
         // with it; a piece with no parent throws here.
-        if (((Component)this).transform.parent.childCount < 5) UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)((Component)this).transform.parent).gameObject);
-        UnityEngine.Object.DestroyObject((UnityEngine.Object)((Component)this).gameObject);
+        if (this.transform.parent.childCount < 5) UnityEngine.Object.DestroyObject(this.transform.parent.gameObject);
+        UnityEngine.Object.DestroyObject(this.gameObject);
     }
 }
