@@ -84,11 +84,11 @@ public class HS_Controller : MonoBehaviour {
    if(Input.GetKeyDown(KeyCode.Space))
     animator.SetBool("Show",!animator.GetBool("Show"));
    else if(Input.GetKeyDown(KeyCode.Alpha1))
-    animator.SetInteger("TypeDialog",1);
+    animator.SetInteger("TypeDialog",INPUT_MESSAGE_AND_BUTTON);
    else if(Input.GetKeyDown(KeyCode.Alpha2))
-    animator.SetInteger("TypeDialog",2);
+    animator.SetInteger("TypeDialog",MESSAGE_AND_BUTTON);
    else if(Input.GetKeyDown(KeyCode.Alpha3))
-    animator.SetInteger("TypeDialog",3);
+    animator.SetInteger("TypeDialog",MESSAGE);
   }
  }
 
