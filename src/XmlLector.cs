@@ -48,12 +48,10 @@ public class XmlLector : MonoBehaviour
         xmlDocument.LoadXml(this.dictionary.text);
         System.Xml.XmlNodeList xmlNodeList = xmlDocument.GetElementsByTagName("language");
         int langsFound = 0;
-        bool isEnglish;
-        bool isSpec;
         foreach (System.Xml.XmlNode language in xmlNodeList)
         {
-            isEnglish = false;
-            isSpec = false;
+            bool isEnglish = false;
+            bool isSpec = false;
             foreach (System.Xml.XmlNode node in language.ChildNodes)
             {
                 // A "Name" child picks the table for the following siblings, so Name must
@@ -103,8 +101,6 @@ public class XmlLector : MonoBehaviour
             {
                 break;
             }
-            isEnglish = false;
-            isSpec = false;
         }
         // Only one table is kept: the system language one if it has any entries, otherwise
         // English.
